@@ -34,7 +34,7 @@ namespace AppServer
         {
             if (!g_logueado)
             {
-                throw new FaultException("La sesion no ha iniciado sesion (ProgramLogin)");
+                throw new FaultException("Sesion sin ProgramLogin");
             }
         }
 
