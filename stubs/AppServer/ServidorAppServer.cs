@@ -25,8 +25,7 @@ namespace AppServer
 
         static void Main(string[] args)
         {
-            Abrir(int.Parse(args[0]));
-            Console.WriteLine("Escuchando en net.tcp://localhost:" + args[0] + "/IKNmParicWCF");
+            Console.WriteLine("Escuchando en " + Abrir(int.Parse(args[0])).Description.Endpoints[0].Address);
             Thread.Sleep(Timeout.Infinite);
         }
 
