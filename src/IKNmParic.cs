@@ -286,13 +286,17 @@ namespace KNmParicBD
         #region Server
         ServiceReference.IKNmParicWCF com;
         /// <summary>
-        /// Replaces the channel without closing the previous one. Every call on this object goes
+        /// Aborts the previous channel and opens a new one. Every call on this object goes
         /// through com, so this must be called before any other member.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+            {
+                ((IClientChannel)com).Abort();
+            }
             com = new KactusDiscovery.ServiceWrapper<IKNmParicWCF>(valueA, valueB).Channel;
         }
 
@@ -602,7 +606,7 @@ namespace KNmParicBD
         }
         /// <summary>
         /// Abort is used on a faulted channel because Close throws on a faulted channel. Only the
-        /// current channel is released; channels replaced by Set_Appserver are not closed here.
+        /// current channel is released; channels replaced by Set_Appserver are aborted there.
         /// </summary>
         public void Dispose()
         {
