@@ -16,7 +16,7 @@ namespace KNmParicBD
    public interface IKNmParic
     {
         //DE LA  CONEXION CON EL SERVIDOR
-        void Set_Appserver(string valueA,string valueB);
+        void Set_Appserver(string pStHost, string pStPuerto);
 
         //De la aplicacion
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
@@ -289,15 +289,15 @@ namespace KNmParicBD
         /// Aborts the previous channel and opens a new one. Every call on this object goes
         /// through com, so this must be called before any other member.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStHost, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_StHost = pStHost;
+            g_StPuerto = pStPuerto;
             if (com != null)
             {
                 ((IClientChannel)com).Abort();
             }
-            com = new KactusDiscovery.ServiceWrapper<IKNmParicWCF>(valueA, valueB).Channel;
+            com = new KactusDiscovery.ServiceWrapper<IKNmParicWCF>(pStHost, pStPuerto).Channel;
         }
 
         /// <summary>
@@ -306,9 +306,9 @@ namespace KNmParicBD
         /// </summary>
         private void InicializaServer()
         {
-            // Rebuilds the channel from the endpoint values saved by the last Set_Appserver call.
+            // Rebuilds the channel from the host and port saved by the last Set_Appserver call.
             // If Set_Appserver was never called, both values are null.
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_StHost, g_StPuerto);
             // ProgramLogin returns 1 on a rejected login, and the relogin then fails with the
             // server's error text. Any other value is taken as success. A CommunicationException
             // or TimeoutException inside ProgramLogin also returns 0, so a relogin over a
@@ -328,8 +328,8 @@ namespace KNmParicBD
         #endregion
 
         #region "METODOS"
-        string g_valueA;
-        string g_valueB;
+        string g_StHost;
+        string g_StPuerto;
         #region "Carga de Datos"
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
         {
