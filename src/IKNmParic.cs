@@ -338,9 +338,8 @@ namespace KNmParicBD
                 // Stored before the call so InicializaServer can repeat the login after a dropped
                 // connection. It is saved even when the server rejects the login.
                 g_data_in = p_data_in;
-                object[] code = (object[])p_data_in;
                 object[] data;
-                int val = com.ProgramLogin(code, out data, out p_txtError);//lo llama del servidor
+                int val = com.ProgramLogin((object[])p_data_in, out data, out p_txtError);//lo llama del servidor
                 p_data_out = data;
                 return val;
             }
@@ -421,8 +420,7 @@ namespace KNmParicBD
         {
             try
             {
-                DateTime val = com.BuscarFechaServidor();
-                return val;
+                return com.BuscarFechaServidor();
             }
             catch (FaultException ex)
             {
@@ -478,9 +476,8 @@ namespace KNmParicBD
             {
                 // A non-array input fails the cast inside the try block and is reported as a
                 // COMException that includes the exception type name.
-                object[] parametroInicial = (Object[])pArrPrograma;
                 object[] lArrPrograma;
-                com.BuscarPathProgramaArreglo(parametroInicial, pStParams, pStTipUsua, pStCodUsua, out lArrPrograma);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out lArrPrograma);
                 pDataOUT = lArrPrograma;
             }
             catch (FaultException ex)
@@ -505,9 +502,7 @@ namespace KNmParicBD
         {
             try
             {
-                object[] parametroInicial = (Object[])pDataIN;
-                int valor = com.GenerarRMT(parametroInicial);
-                return valor;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -531,8 +526,7 @@ namespace KNmParicBD
         {
             try
             {
-                object[] parametroInicial = (Object[])pDataIN;
-                com.AsignaEmpresa(parametroInicial);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -556,9 +550,8 @@ namespace KNmParicBD
         {
             try
             {
-                object[] parametroInicial = (Object[])pDataIN;
                 object[] pDataOUTValue;
-                int valor = com.EjecutarSQL(parametroInicial, out pDataOUTValue, out pStError);
+                int valor = com.EjecutarSQL((object[])pDataIN, out pDataOUTValue, out pStError);
                 pDataOUT = pDataOUTValue;
                 return valor;
             }
@@ -568,13 +561,11 @@ namespace KNmParicBD
             }
             catch (CommunicationException)
             {
-                // The input is cast again because locals declared in the try block are out of
-                // scope here. The SQL statement can run twice if the first attempt reached the
-                // server before the connection failed.
+                // The SQL statement can run twice if the first attempt reached the server before
+                // the connection failed.
                 InicializaServer();
-                object[] parametroInicial = (Object[])pDataIN;
                 object[] pDataOUTValue;
-                int valor = com.EjecutarSQL(parametroInicial, out pDataOUTValue, out pStError);
+                int valor = com.EjecutarSQL((object[])pDataIN, out pDataOUTValue, out pStError);
                 pDataOUT = pDataOUTValue;
                 return valor;
 
@@ -582,9 +573,8 @@ namespace KNmParicBD
             catch (TimeoutException)
             {
                 InicializaServer();
-                object[] parametroInicial = (Object[])pDataIN;
                 object[] pDataOUTValue;
-                int valor = com.EjecutarSQL(parametroInicial, out pDataOUTValue, out pStError);
+                int valor = com.EjecutarSQL((object[])pDataIN, out pDataOUTValue, out pStError);
                 pDataOUT = pDataOUTValue;
                 return valor;
             }
