@@ -43,7 +43,7 @@ namespace KNmParicBD
         /// Shown to the user for timeouts and dropped sessions in methods that do not reconnect,
         /// appended after the exception type name.
         /// </summary>
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string g_MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         /// <summary>
         /// Retries once after a reconnect on a communication failure or timeout. A second failure
         /// in the retry is not caught here and reaches the COM caller as is. The first attempt may
@@ -173,7 +173,7 @@ namespace KNmParicBD
             {
                 // A timeout is not retried here; it is reported with the inactivity message. Only
                 // a communication failure triggers a reconnect.
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -198,7 +198,7 @@ namespace KNmParicBD
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -223,7 +223,7 @@ namespace KNmParicBD
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -248,7 +248,7 @@ namespace KNmParicBD
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -274,7 +274,7 @@ namespace KNmParicBD
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -401,11 +401,11 @@ namespace KNmParicBD
             {
                 // Generic does not reconnect. A dropped session is reported as an inactivity
                 // timeout so the user logs in again.
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -430,11 +430,11 @@ namespace KNmParicBD
             {
                 // Server date lookups never retry. Any transport failure is shown with the
                 // inactivity message.
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -457,11 +457,11 @@ namespace KNmParicBD
             }
             catch (CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -486,11 +486,11 @@ namespace KNmParicBD
             }
             catch (CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -510,11 +510,11 @@ namespace KNmParicBD
             }
             catch (CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -534,11 +534,11 @@ namespace KNmParicBD
             }
             catch (CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
